@@ -14,7 +14,7 @@ namespace quariLin
             // default menu behaviour.
             if(e.KeyData.HasFlag(System.Windows.Forms.Keys.Control) || e.KeyData.HasFlag(System.Windows.Forms.Keys.Alt) || e.KeyData.HasFlag(System.Windows.Forms.Keys.Shift))
             {
-                if(e.KeyData.HasFlag(System.Windows.Forms.Keys.Return))
+                if((e.KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.Return)
                 {
                     // Clicks the highlighted item; nothing happens when no item is highlighted.
                     this.Items.Cast<ToolStripMenuItem>().Where( r => r.Selected ).FirstOrDefault()?.PerformClick();

@@ -153,9 +153,8 @@ namespace selleFen
         {
             get
             {
-                // Unlike the other numbers on this control, these come straight from
-                // SelectedIndices and are 0-based.
-                return new ArrayList(SelectedIndices).ToArray(typeof(int)) as int[];
+                // 1-based like the other numbers on this control, so each can be handed back.
+                return SelectedIndices.Cast<int>().Select(i => i + 1).ToArray();
             }
         }
 
@@ -296,7 +295,7 @@ namespace selleFen
         {
             リストボックス項目 _values = new リストボックス項目(チェック状態, 内容);
 
-            this.Items.Add(_values);
+            this.Items.Add(_values.ToString());
 
             this._check_list.Add(_values);
         }
@@ -362,7 +361,7 @@ namespace selleFen
 
             リストボックス項目 new_value = new リストボックス項目(チェック状態, 内容);
 
-            this.Items.Insert(番号, new_value);
+            this.Items.Insert(番号, new_value.ToString());
 
             this._check_list.Insert(番号, new_value);
         }
@@ -424,14 +423,13 @@ namespace selleFen
             [を] string 項目
         )
         {
-            this.Items.Remove(項目);
-
-            // Only the first entry with this value is removed from _check_list, even when several
-            // rows share the same text.
+            // Only the first row with this value is removed, even when several rows share the
+            // same text.
             for (int i = 0; i < this._check_list.Count; i++)
             {
                 if (this._check_list[i].new_value == 項目)
                 {
+                    this.Items.RemoveAt(i);
                     this._check_list.RemoveAt(i);
                     break;
                 }
