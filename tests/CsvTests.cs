@@ -66,7 +66,7 @@ public class CsvTests : IDisposable
         var table = Table(new[] { "a", "b" }, new[] { "c" });
         table.列揃え = false;
         Assert.Equal("a|b\r\nc\r\n", table.取得("|"));
-        Assert.Equal(1, table.行一覧を取得(2).Length);
+        Assert.Single(table.行一覧を取得(2));
     }
 
     [Fact]
