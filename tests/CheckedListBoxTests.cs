@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Windows.Forms;
 using selleFen;
 using Xunit;
@@ -11,11 +10,6 @@ public class CheckedListBoxTests
         box.CreateControl();
         foreach (string row in rows) box.加える(row);
         return box;
-    }
-
-    static void CallProtected(object target, string method, object argument)
-    {
-        typeof(チェック付きリストボックス).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new[] { argument });
     }
 
     [Fact]
@@ -35,9 +29,9 @@ public class CheckedListBoxTests
         Assert.True(selections > 0);
 
         box.番号 = 6;
-        CallProtected(box, "OnKeyDown", new KeyEventArgs(Keys.Space));
+        QuariLinTests.CallProtected(box, "OnKeyDown", new KeyEventArgs(Keys.Space));
         box.番号 = 4;
-        CallProtected(box, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+        QuariLinTests.CallProtected(box, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
         Assert.Equal(new[] { 2, 5, 6 }, box.チェック番号一覧);
 
         box.消す("x");

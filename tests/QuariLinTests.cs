@@ -11,7 +11,7 @@ using Xunit;
 
 public class QuariLinTests
 {
-    static void CallProtected(object target, string method, object argument)
+    internal static void CallProtected(object target, string method, object argument)
     {
         target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new[] { argument });
     }
