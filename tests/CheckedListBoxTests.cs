@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using selleFen;
 using Xunit;
@@ -45,7 +46,7 @@ public class CheckedListBoxTests
         box.選択(1);
         box.選択(4);
         Assert.Equal(new[] { 1, 4 }, box.選択番号一覧);
-        Assert.Equal(new[] { "チェック  a", "チェック  d" }, box.選択一覧);
+        Assert.Equal(new[] { "a", "d" }, box.選択一覧);
 
         box.すべて消す();
         Assert.Equal(0, box.個数);
@@ -68,7 +69,7 @@ public class CheckedListBoxTests
         box.選択方法 = SelectionMode.MultiExtended;
         box.選択(1);
         box.選択(2);
-        Assert.Equal(new[] { "チェックなし  a", "チェック  b" }, box.選択一覧);
+        Assert.Equal(new[] { "a", "b" }, box.選択一覧);
     }
 
     [Fact]
@@ -85,11 +86,35 @@ public class CheckedListBoxTests
     public void SearchStartsFromTheGivenRowAndKeepsTheSelectionWhenNothingMatches()
     {
         var box = NewBox("apple", "Pineapple", "grape");
+        Assert.Equal("", box.内容);
         box.検索("APPLE", 2);
         Assert.Equal(2, box.番号);
         box.検索("apple", 3);
         Assert.Equal(2, box.番号);
         box.検索("apple", 0);
         Assert.Equal(1, box.番号);
+        Assert.Equal("apple", box.内容);
+    }
+
+    [Fact]
+    public void SortedRowsKeepTheirTextAndMarks()
+    {
+        var box = NewBox("b", "a");
+        box.並び替え = true;
+        box.加える("c", true);
+        Assert.Equal(new[] { "c", "a", "b" }, box.一覧);
+
+        box.チェック状態を変える(3, true);
+        Assert.Equal("b", box.内容);
+        Assert.Equal(new[] { "b", "c" }, box.チェック一覧);
+        Assert.Equal(new[] { 1, 2 }, box.チェック番号一覧);
+
+        box.加える(new[] { "e", "d" });
+        box.チェック番号一覧 = new[] { 5, 4 };
+        Assert.Equal(new[] { "b", "c", "d", "e" }, box.チェック一覧);
+        Assert.Equal("b", box.内容);
+
+        box.消す("a");
+        Assert.Equal(new[] { "チェック  b", "チェック  c", "チェック  d", "チェック  e" }, box.Items.Cast<string>());
     }
 }

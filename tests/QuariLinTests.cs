@@ -92,6 +92,7 @@ public class QuariLinTests
         int clicks = 0;
         var item = new ToolStripMenuItem("a", null, (s, e) => clicks++);
         menu.Items.Add(new ToolStripMenuItem("b"));
+        menu.Items.Add(new ToolStripSeparator());
         menu.Items.Add(item);
         menu.Show(Point.Empty);
         item.Select();

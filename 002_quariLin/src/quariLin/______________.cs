@@ -17,7 +17,8 @@ namespace quariLin
                 if((e.KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.Return)
                 {
                     // Clicks the highlighted item; nothing happens when no item is highlighted.
-                    this.Items.Cast<ToolStripMenuItem>().Where( r => r.Selected ).FirstOrDefault()?.PerformClick();
+                    // Separators and other non-menu items are skipped.
+                    this.Items.OfType<ToolStripMenuItem>().Where( r => r.Selected ).FirstOrDefault()?.PerformClick();
                 }
             }
         }

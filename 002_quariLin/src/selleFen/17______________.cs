@@ -16,6 +16,8 @@ namespace selleFen
         /// <summary>
         /// Parallel list to Items: entry i here holds the text and check state for row i of the
         /// control, so every add, insert and remove must touch both lists at the same position.
+        /// While 並び替え is on, the control places rows itself, and 並び順を合わせる puts this list in
+        /// the same order.
         /// </summary>
         private List<リストボックス項目> _check_list;
 
@@ -40,7 +42,8 @@ namespace selleFen
         {
             get
             {
-                return this._check_list[this.SelectedIndex].new_value;
+                // With no selection this returns an empty string.
+                return this.SelectedIndex < 0 ? "" : this._check_list[this.SelectedIndex].new_value;
             }
             set
             {
@@ -179,17 +182,19 @@ namespace selleFen
             set
             {
                 // チェック状態を変える selects every row it touches, so the selection is saved here and
-                // restored after the loop.
+                // restored after the loop. Rows are kept by item, as 並び替え may move them.
                 int _idx = this.SelectedIndex;
+                リストボックス項目 selected = _idx < 0 ? null : this._check_list[_idx];
+                リストボックス項目[] items = value.Select(n => this._check_list[n - 1]).ToArray();
 
                 // Only sets the listed rows to checked; rows not listed keep their current state.
                 // Each number is 1-based, e.g. {1, 3} checks the first and third rows.
                 for (int i = 0; i < value.Length; i++)
                 {
-                    this.チェック状態を変える(value[i], true);
+                    this.チェック状態を変える(this._check_list.IndexOf(items[i]) + 1, true);
                 }
 
-                this.SelectedIndex = _idx;
+                this.SelectedIndex = this._check_list.IndexOf(selected);
             }
         }
 
@@ -197,7 +202,8 @@ namespace selleFen
         {
             get
             {
-                return new ArrayList(SelectedItems).ToArray(typeof(string)) as string[];
+                // The stored values, without the check-mark prefix, like the other value lists.
+                return SelectedIndices.Cast<int>().Select(i => this._check_list[i].new_value).ToArray();
             }
         }
 
@@ -241,7 +247,18 @@ namespace selleFen
         public bool 並び替え
         {
             get { return Sorted; }
-            set { Sorted = value; }
+            set
+            {
+                Sorted = value;
+                this.並び順を合わせる();
+            }
+        }
+
+        private void 並び順を合わせる()
+        {
+            // Rows with the same display text are the same value and state, so sharing a position
+            // keeps the order right.
+            if (this.Sorted) this._check_list = this._check_list.OrderBy(r => this.Items.IndexOf(r.ToString())).ToList();
         }
 
         public int[] タブ幅
@@ -298,6 +315,8 @@ namespace selleFen
             this.Items.Add(_values.ToString());
 
             this._check_list.Add(_values);
+
+            this.並び順を合わせる();
         }
 
         /// <summary>
@@ -327,6 +346,8 @@ namespace selleFen
 
             // A single AddRange after the loop adds all rows in one call.
             this.Items.AddRange(lst.ToArray());
+
+            this.並び順を合わせる();
         }
 
         [自分へ]
@@ -348,6 +369,8 @@ namespace selleFen
             }
 
             this.Items.AddRange(lst.ToArray());
+
+            this.並び順を合わせる();
         }
 
         public void 挿入
@@ -364,6 +387,8 @@ namespace selleFen
             this.Items.Insert(番号, new_value.ToString());
 
             this._check_list.Insert(番号, new_value);
+
+            this.並び順を合わせる();
         }
 
         public void 挿入
@@ -385,6 +410,8 @@ namespace selleFen
 
                 this._check_list.Insert(番号 + i, item);
             }
+
+            this.並び順を合わせる();
         }
 
         [補語("チェック状態を"), 動詞("変える")]
@@ -407,12 +434,16 @@ namespace selleFen
 
             // The row text is taken from ToString, which puts the check mark in front of the
             // value, so a changed state only shows once the row is removed and reinserted at the
-            // same position.
+            // same position, or, while 並び替え is on, where the control sorts it.
             this.Items.Insert(番号, this._check_list[番号].ToString());
+
+            リストボックス項目 item = this._check_list[番号];
+
+            this.並び順を合わせる();
 
             // Reinserting the row leaves it unselected, so the toggled row is selected again; this
             // also raises SelectedIndexChanged and 選択された.
-            base.SelectedIndex = 番号;
+            base.SelectedIndex = this._check_list.IndexOf(item);
 
             this.EndUpdate();
         }
