@@ -12,13 +12,13 @@ namespace quariLin
         /// </summary>
         protected override System.Windows.Forms.AccessibleObject CreateAccessibilityInstance()
         {
-            return new SimpleFrame(this);
+            return new SimpleFrameAccessibleObject(this);
         }
     }
 
-    class SimpleFrame : System.Windows.Forms.Control.ControlAccessibleObject
+    class SimpleFrameAccessibleObject : System.Windows.Forms.Control.ControlAccessibleObject
     {
-        public SimpleFrame(簡易フレーム owner) : base(owner) { }
+        public SimpleFrameAccessibleObject(簡易フレーム owner) : base(owner) { }
 
         public override System.Windows.Forms.AccessibleRole Role
         {

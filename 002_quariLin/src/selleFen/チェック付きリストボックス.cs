@@ -183,8 +183,8 @@ namespace selleFen
             {
                 // チェック状態を変える selects every row it touches, so the selection is saved here and
                 // restored after the loop. Rows are kept by item, as 並び替え may move them.
-                int _idx = this.SelectedIndex;
-                リストボックス項目 selected = _idx < 0 ? null : this._check_list[_idx];
+                int index = this.SelectedIndex;
+                リストボックス項目 selected = index < 0 ? null : this._check_list[index];
                 リストボックス項目[] items = value.Select(n => this._check_list[n - 1]).ToArray();
 
                 // Only sets the listed rows to checked; rows not listed keep their current state.
@@ -265,14 +265,14 @@ namespace selleFen
         {
             get
             {
-                int[] _values = new int[this.CustomTabOffsets.Count];
+                int[] offsets = new int[this.CustomTabOffsets.Count];
 
-                for (int i = 0; i < _values.Length; i++)
+                for (int i = 0; i < offsets.Length; i++)
                 {
-                    _values[i] = this.CustomTabOffsets[i];
+                    offsets[i] = this.CustomTabOffsets[i];
                 }
 
-                return _values;
+                return offsets;
             }
             set
             {
@@ -310,11 +310,11 @@ namespace selleFen
             [として, 省略(false)] bool チェック状態 = false
             )
         {
-            リストボックス項目 _values = new リストボックス項目(チェック状態, 内容);
+            リストボックス項目 item = new リストボックス項目(チェック状態, 内容);
 
-            this.Items.Add(_values.ToString());
+            this.Items.Add(item.ToString());
 
-            this._check_list.Add(_values);
+            this._check_list.Add(item);
 
             this.並び順を合わせる();
         }
@@ -382,11 +382,11 @@ namespace selleFen
         {
             番号--;
 
-            リストボックス項目 new_value = new リストボックス項目(チェック状態, 内容);
+            リストボックス項目 item = new リストボックス項目(チェック状態, 内容);
 
-            this.Items.Insert(番号, new_value.ToString());
+            this.Items.Insert(番号, item.ToString());
 
-            this._check_list.Insert(番号, new_value);
+            this._check_list.Insert(番号, item);
 
             this.並び順を合わせる();
         }
