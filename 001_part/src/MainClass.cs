@@ -99,12 +99,11 @@ internal partial class MainClass
 			// token must match the WinControl entry loaded above.
 			ScriptEngine.SetMessageNotifierName( @"Produire.CoreLibrary.WinFormMessageNotifier, Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11" );
 			se = new ScriptEngine();
-			ScriptEngine se1 = se;
-			se1.ApplicationArguments = args;
-			se1.SetDreamer();
+			se.ApplicationArguments = args;
+			se.SetDreamer();
 
 			// WinControl
-			se1.SetInvokeControl();
+			se.SetInvokeControl();
 		}
 		// Runs the script engine with the units embedded in the entry assembly.
 		se.Run( SourceUnit.Load( entryAssembly, "FileListMaker", "FileListMaker.rdrx", "FileListMaker1.rdrx", "FileListMaker2.rdrx", "FileListMaker3.rdrx", "FileListMaker4.rdrx", "FileListMaker5.rdrx", "FileListMaker6.rdrx", "FileListMaker7.rdrx", "FileListMaker8.rdrx" ), pluginManager );

@@ -96,8 +96,7 @@ namespace nordeTra {
         /// List末尾への要素の追加
         /// </summary>
         public void Add(string data = "") {
-            var insert_data = new データ列(data);
-            this._list.Add(insert_data);
+            this._list.Add(new データ列(data));
         }
 
         public void Add(string[] data) {
@@ -119,8 +118,7 @@ namespace nordeTra {
                 }
             }
 
-            var insert_data = new データ列(data);
-            this._list.Insert(num, insert_data);
+            this._list.Insert(num, new データ列(data));
         }
 
         public void Insert(int num, string[] data) {
@@ -188,14 +186,14 @@ namespace nordeTra {
 
         //暗黙的キャスト
         public static implicit operator string[](データ行 データ行) { return データ行.list; }
-        public static implicit operator object[](データ行 データ行) { object[] dt = データ行.list; return dt; }
+        public static implicit operator object[](データ行 データ行) { return データ行.list; }
 
 
 
         //インデクサ
         public string this[int i] {
-            get { return (string)this._list[i]; }
-            set { this._list[i].content = (string)value; }
+            get { return this._list[i]; }
+            set { this._list[i].content = value; }
         }
 
         /// <summary>
@@ -269,8 +267,7 @@ namespace nordeTra {
                 // フィールドの形式を区切り文字形式に設定
                 parser.TextFieldType = FieldType.Delimited;
                 // フィールドの区切り文字を指定する
-                var separators = new string[] { separator };
-                parser.Delimiters = separators;
+                parser.Delimiters = new string[] { separator };
 
                 // フィールドが"で囲まれているか
                 parser.HasFieldsEnclosedInQuotes = true;
@@ -286,9 +283,7 @@ namespace nordeTra {
 
                     // Each record becomes one row, with as many columns as fields. Rows can differ
                     // in length until they are aligned.
-                    var list = new データ行(parser.ReadFields());
-
-                    this._table.Add(list);
+                    this._table.Add(new データ行(parser.ReadFields()));
 
                 }
 
@@ -480,9 +475,7 @@ namespace nordeTra {
 
             // The cast goes through the object[] conversion, which returns a new array. Changing
             // it does not change the row.
-            var object_list = (object[])this._table[行番号 - 1];
-
-            return object_list;
+            return (object[])this._table[行番号 - 1];
         }
 
         //行を加える
@@ -527,8 +520,7 @@ namespace nordeTra {
         [Produire.自分へ]
         public void 行を一括追加([Produire.で]string[] data) {
             for (int i = 0; i < data.Length; i++) {
-                var insert_data = new データ行(data[i]);
-                this._table.Add(insert_data);
+                this._table.Add(new データ行(data[i]));
             }
         }
 
@@ -546,8 +538,7 @@ namespace nordeTra {
             }
 
             for (int i = 0; i < data.Length; i++) {
-                var insert_data = new データ行(data[i]);
-                this._table.Insert(行番号 - 1 + i, insert_data);
+                this._table.Insert(行番号 - 1 + i, new データ行(data[i]));
             }
         }
 
