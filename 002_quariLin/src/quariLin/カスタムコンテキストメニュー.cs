@@ -8,13 +8,13 @@ namespace quariLin
 {
     public class カスタムコンテキストメニュー : コンテキストメニュー
     {
-        protected override void OnPreviewKeyDown(System.Windows.Forms.PreviewKeyDownEventArgs e)
+        protected override void OnPreviewKeyDown(PreviewKeyDownEventArgs e)
         {
             // Only Enter combined with Ctrl, Alt or Shift is handled here; plain Enter keeps the
             // default menu behaviour.
-            if(e.KeyData.HasFlag(System.Windows.Forms.Keys.Control) || e.KeyData.HasFlag(System.Windows.Forms.Keys.Alt) || e.KeyData.HasFlag(System.Windows.Forms.Keys.Shift))
+            if(e.KeyData.HasFlag(Keys.Control) || e.KeyData.HasFlag(Keys.Alt) || e.KeyData.HasFlag(Keys.Shift))
             {
-                if((e.KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.Return)
+                if(e.KeyCode == Keys.Return)
                 {
                     // Clicks the highlighted item; nothing happens when no item is highlighted.
                     // Separators and other non-menu items are skipped.

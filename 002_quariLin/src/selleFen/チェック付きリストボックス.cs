@@ -618,7 +618,7 @@ namespace selleFen
         {
             // Only the key code is compared, so Space with Shift or Ctrl held also toggles the
             // mark.
-            if ((e.KeyData & Keys.KeyCode) == Keys.Space)
+            if (e.KeyCode == Keys.Space)
             {
                 // SelectedIndex is 0-based, while チェック状態を変える takes a 1-based number, hence the i +
                 // 1 below.
