@@ -357,20 +357,8 @@ namespace selleFen
             [として, 省略(false)] bool チェック状態 = false
         )
         {
-            List<string> lst = new List<string>();
-
-            foreach (string s in 一覧)
-            {
-                リストボックス項目 item = new リストボックス項目(チェック状態, s);
-
-                lst.Add(item.ToString());
-
-                this._check_list.Add(item);
-            }
-
-            this.Items.AddRange(lst.ToArray());
-
-            this.並び順を合わせる();
+            // Adds the rows as 加える does with a list.
+            this.加える(一覧, チェック状態);
         }
 
         public void 挿入
